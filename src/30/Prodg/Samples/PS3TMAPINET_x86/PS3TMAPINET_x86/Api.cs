@@ -1,0 +1,226 @@
+using System;
+
+using Tmapi;
+using Tmapi.c;
+
+using std;
+
+namespace Tmapi
+{
+  public static class Api
+  {
+    public static Result CancelFileTransfer(Target target, uint txId)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3CancelFileTransfer(target.Id, txId));
+
+      return res;
+    }
+    public static Result CancelFTPEvents(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3CancelFTPEvents(target.Id));
+
+      return res;
+    }
+
+    public static Result CancelTargetEvents(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3CancelTargetEvents(target.Id));
+
+      return res;
+    }
+
+    public static Result CancelTTYEvents(Target target, uint streamId)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3CancelTTYEvents(target.Id, streamId));
+
+      return res;
+    }
+
+    public static Result ClearBreakPoint(Target target, uint unit, uint procId, ulong threadId, ulong addr)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3ClearBreakPoint(target.Id, unit, procId, threadId, addr));
+
+      return res;
+    }
+
+    public static Result ClearSPULoopPoint(Target target, uint procId, ulong threadId, uint addr, bool bCurrentPC)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3ClearSPULoopPoint(target.Id, procId, threadId, addr, bCurrentPC ? 1 : 0));
+
+      return res;
+    }
+
+    public static Result ClearTTYCache(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3ClearTTYCache(target.Id));
+
+      return res;
+    }
+
+    public static Result CloseTargetComms()
+    {
+      Result res = Module1.ToResult(Module1.SNPS3CloseTargetComms());
+
+      return res;
+    }
+
+    public static unsafe Result Connect(Target target, string szApplication)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM);
+
+      Result res = Module1.ToResult(Module1.SNPS3Connect(target.Id, 0));
+
+      return res;
+    }
+
+    public static Result DeleteTarget(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3DeleteTarget(target.Id));
+
+      return res;
+    }
+
+    public static Result Disconnect(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3Disconnect(target.Id));
+
+      return res;
+    }
+
+    public static Result EnableVRAMCapture(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3EnableVRAMCapture(target.Id));
+
+      return res;
+    }
+
+    public static Result Exit()
+    {
+      Result res = Module1.ToResult(Module1.SNPS3Exit());
+
+      return res;
+    }
+
+    public static Result FootswitchControl(Target target, uint enabled)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3FootswitchControl(target.Id, enabled));
+
+      return res;
+    }
+
+    public static Result ForceDisconnect(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3ForceDisconnect(target.Id));
+
+      return res;
+    }
+
+    public static Result InitTargetComms()
+    {
+      Result res = Module1.ToResult(Module1.SNPS3InitTargetComms());
+
+      return res;
+    }
+
+    public static Result Kick()
+    {
+      Result res = Module1.ToResult(Module1.SNPS3Kick());
+
+      return res;
+    }
+
+    public static Result PowerOn(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3PowerOn(target.Id));
+
+      return res;
+    }
+
+    public static Result PowerOff(Target target, bool force)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      uint cforce;
+      if (force)
+      {
+        cforce = 1;
+      }
+      else
+      {
+        cforce = 0;
+      }
+
+      Result res = Module1.ToResult(Module1.SNPS3PowerOff(target.Id, cforce));
+
+      return res;
+    }
+
+    public static Result SaveSettings()
+    {
+      Result res = Module1.ToResult(Module1.SNPS3SaveSettings());
+
+      return res;
+    }
+
+    public static unsafe Result UnRegisterCustomProtocol(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+      if (target.m_protocol == null) throw new TmapiException(Result.E_BAD_TARGET, new ArgumentNullException("target->m_protocol"));
+
+      Result res = Module1.ToResult(Module1.SNPS3UnRegisterCustomProtocol(target.Id, target.m_protocol));
+
+      if (target.m_protocol != null)
+      {
+        Module1.delete(target.m_protocol);
+        target.m_protocol = null;
+      }
+
+      return res;
+    }
+  }
+}
+
+
+namespace Tmapi.c
+{ 
+  internal static class EnumTargetsCallbackWrapper
+  {
+    public static EnumTargetsCallbackDelegate s_handler = null;
+  }
+
+  internal static class CustomProtocolCallbackWrapper
+  {
+    public static CustomProtocolCallbackDelegate s_handler = null;
+  }
+
+  internal static class HandleEventCallbackWrapper
+  {
+    public static HandleEventCallbackDelegate s_handler = null;
+  }
+}

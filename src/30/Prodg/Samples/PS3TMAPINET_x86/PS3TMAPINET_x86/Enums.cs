@@ -1,0 +1,116 @@
+using System;
+
+namespace Tmapi
+{
+	public enum ConnectState
+	{
+		UNAVAILABLE = 5,
+		IN_USE = 3,
+		NOT_CONNECTED = 2,
+		CONNECTING = 1,
+		CONNECTED = 0,
+	};
+
+	public enum EventType
+	{
+		UNKNOWN = 120,
+		PAD_NOTIFY = 106,
+		FILE_TRACE = 105,
+		PAD = 104,
+		FTP = 103,
+		SYSTEM = 102,
+		TARGET = 101,
+		TTY = 100,
+	};
+
+	public enum PowerState
+	{
+		UNKNOWN = 3,
+		SUSPENDED = 2,
+		ON = 1,
+		OFF = 0,
+	};
+
+	public enum ProtocolPriority
+	{
+		DEFAULT = 128,
+	};
+
+	public enum Result
+	{
+		E_ERROR = -2147483647 - 1,
+		E_TARGET_IS_POWERED_OFF = -40,
+		E_COMMS_EVENT_MISMATCHED_ERR = -39,
+		E_CONNECTED = -38,
+		E_PROTOCOL_ALREADY_REGISTERED = -37,
+		E_COMMAND_CANCELLED = -36,
+		E_CONNECT_TO_GAMEPORT_FAILED = -35,
+		E_MODULE_NOT_FOUND = -34,
+		E_CHECK_TARGET_CONFIGURATION = -33,
+		E_LOAD_MODULE_FAILED = -31,
+		E_NOT_SUPPORTED_IN_SDK_VERSION = -30,
+		E_FILE_ERROR = -29,
+		E_BAD_ALIGN = -28,
+		E_DEPRECATED = -27,
+		E_DATA_TOO_LONG = -26,
+		E_INSUFFICIENT_DATA = -25,
+		E_DECI_ERROR = -23,
+		E_BUSY = -22,
+		E_BAD_PARAM = -21,
+		E_NO_SEL = -20,
+		E_NO_TARGETS = -19,
+		E_BAD_MEMSPACE = -18,
+		E_TARGET_RUNNING = -17,
+		E_DLL_NOT_INITIALISED = -15,
+		E_TM_VERSION = -14,
+		E_NOT_LISTED = -13,
+		E_OUT_OF_MEM = -12,
+		E_BAD_UNIT = -11,
+		E_LOAD_ELF_FAILED = -10,
+		E_TARGET_IN_USE = -9,
+		E_HOST_NOT_FOUND = -8,
+		E_TIMEOUT = -7,
+		E_TM_COMMS_ERR = -6,
+		E_COMMS_ERR = -5,
+		E_NOT_CONNECTED = -4,
+		E_BAD_TARGET = -3,
+		E_TM_NOT_RUNNING = -2,
+		E_NOT_IMPL = -1,
+		S_TARGET_STILL_REGISTERED = 7,
+		S_NO_ACTION = 6,
+		S_REPLACED = 5,
+		S_TM_VERSION = 4,
+		S_NO_MSG = 3,
+		S_PENDING = 1,
+		S_Ok = 0,
+	};
+
+	public enum TargetEventType
+	{
+		UNKNOWN = 20,
+		TTY_STREAM_DELETED = 13,
+		TTY_STREAM_ADDED = 12,
+		POWER_STATUS_CHANGE = 11,
+		MODULE_STOPPED_REMOVE = 10,
+		MODULE_STOPPED = 9,
+		MODULE_DONE_RESIDENT = 8,
+		MODULE_DONE_REMOVE = 7,
+		MODULE_RUNNING = 6,
+		MODULE_LOAD = 5,
+		DETAILS = 4,
+		RESET_END = 2,
+		RESET_STARTED = 1,
+		UNIT_STATUS_CHANGE = 0,
+	};
+
+	[FlagsAttribute]
+	public enum TargetInfoFlags : uint
+	{
+		BOOT = 32U,
+		FILESERVEDIR = 16U,
+		HOMEDIR = 8U,
+		INFO = 4U,
+		NAME = 2U,
+		TARGETID = 1U,
+	};
+}
