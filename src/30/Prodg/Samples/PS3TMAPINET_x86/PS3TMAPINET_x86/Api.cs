@@ -82,7 +82,7 @@ namespace Tmapi
     {
       if (target == null) throw new TmapiException(Result.E_BAD_PARAM);
 
-      Result res = Module1.ToResult(Module1.SNPS3Connect(target.Id, 0));
+      Result res = Module1.ToResult(Module1.SNPS3Connect(target.Id, null));
 
       return res;
     }

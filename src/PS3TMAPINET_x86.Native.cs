@@ -1,0 +1,50 @@
+// The native PS3TMAPI structures that Module1's imports and converters use.
+internal struct SNPS3Protocol
+{
+    public uint uProtocol;
+    public uint uPort;
+}
+
+internal unsafe struct SNPS3TargetInfo
+{
+    public uint uFlags;
+    public int hTarget;
+    public sbyte* pszName;
+    public sbyte* pszType;
+    public sbyte* pszInfo;
+    public sbyte* pszHomeDir;
+    public sbyte* pszFileServeDir;
+    public ulong uBoot;
+}
+
+internal unsafe struct TMAPI_TARGET_TYPE
+{
+    public fixed sbyte szType[64];
+    public fixed sbyte szDescription[256];
+}
+
+internal unsafe struct TMAPI_TCPIP_CONNECT_PROP
+{
+    public fixed sbyte szIPAddress[256];
+    public uint uTCPPort;
+}
+
+internal enum ECONNECTSTATUS
+{
+}
+
+internal struct HWND__
+{
+}
+
+internal struct _EXCEPTION_POINTERS
+{
+}
+
+internal partial class Module1
+{
+    internal static Tmapi.Target qn(int hTarget)
+    {
+        return new Tmapi.Target(hTarget);
+    }
+}
