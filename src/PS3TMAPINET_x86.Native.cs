@@ -1,3 +1,6 @@
+using System.Runtime.InteropServices;
+using System.Security;
+
 // The native PS3TMAPI structures that Module1's imports and converters use.
 internal struct SNPS3Protocol
 {
@@ -43,6 +46,10 @@ internal struct _EXCEPTION_POINTERS
 
 internal partial class Module1
 {
+    [DllImport("PS3TMAPI", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int SNPS3EnumerateTargets(delegate* unmanaged[Cdecl]<int, int> p0);
+
     internal static Tmapi.Target qn(int hTarget)
     {
         return new Tmapi.Target(hTarget);

@@ -864,6 +864,7 @@ internal partial class Module1
         return (delegate*<void*>)pointer.ToPointer();
     }
 
+    [UnmanagedCallersOnly(CallConvs = new[] { typeof(CallConvCdecl) })]
     internal static int OnEnumTargets(int hTarget)
     {
         Tmapi.EnumTargetsCallbackDelegate enumTargetsCallbackDelegate = null;

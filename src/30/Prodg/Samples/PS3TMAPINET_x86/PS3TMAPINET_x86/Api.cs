@@ -114,6 +114,15 @@ namespace Tmapi
       return res;
     }
 
+    public static unsafe Result EnumerateTargets(EnumTargetsCallbackDelegate callback)
+    {
+      EnumTargetsCallbackWrapper.s_handler = callback;
+
+      Result res = Module1.ToResult(Module1.SNPS3EnumerateTargets(&Module1.OnEnumTargets));
+
+      return res;
+    }
+
     public static Result Exit()
     {
       Result res = Module1.ToResult(Module1.SNPS3Exit());
@@ -135,6 +144,17 @@ namespace Tmapi
       if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
 
       Result res = Module1.ToResult(Module1.SNPS3ForceDisconnect(target.Id));
+
+      return res;
+    }
+
+    public static unsafe Result GetPowerStatus(Target target, out PowerState powerState)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      int status = (int)PowerState.UNKNOWN;
+      Result res = Module1.ToResult(Module1.SNPS3GetPowerStatus(target.Id, &status));
+      powerState = Module1.ToPowerState(status);
 
       return res;
     }

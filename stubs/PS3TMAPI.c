@@ -1,0 +1,245 @@
+/* A stand-in for the native PS3 Target Manager library (PS3TMAPI), the Target Manager behind it
+ * and the dev kits that it drives, none of which can be had here. It builds into libPS3TMAPI.so
+ * and exports only the SNPS3 functions that the library's jobs call, with Module1's signatures.
+ *
+ * SNPS3InitTargetComms reads the targets from tmapi-targets.txt in the current directory: one
+ * target a line, nine tab-separated fields: name, type, type description, info, home dir,
+ * file-serve dir, boot, IP, port. SNPS3SaveSettings writes the current list back. Each target
+ * keeps its own connection and power; the IP addresses are data only, nothing connects to them.
+ * Handles are never reused, so a deleted target's handle stays bad after a new init. */
+#define _DEFAULT_SOURCE
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+#define SETTINGS "tmapi-targets.txt"
+
+/* The result codes, as Module1.ToResult maps them. */
+enum
+{
+    SN_S_OK = 0,
+    SN_S_NO_MSG = 3,
+    SN_E_BAD_TARGET = -3,
+    SN_E_NOT_CONNECTED = -4,
+    SN_E_BAD_UNIT = -11,
+    SN_E_DLL_NOT_INITIALISED = -15,
+    SN_E_BAD_PARAM = -21,
+    SN_E_BAD_ALIGN = -28,
+    SN_E_FILE_ERROR = -29,
+    SN_E_PROTOCOL_ALREADY_REGISTERED = -37
+};
+
+enum { UNIT_PPU, UNIT_SPU, UNIT_SPURAW };
+
+typedef struct
+{
+    int handle;
+    char *line; /* the settings line, split in place into the fields below */
+    char *name, *type, *description, *info, *home_dir, *file_serve_dir, *ip;
+    unsigned long long boot;
+    unsigned int port;
+    int connected, power;
+} target_t;
+
+static int initialised;
+static int next_handle = 1;
+static target_t *targets;
+static int count;
+
+static int lookup(int handle, target_t **t, int needs_connection)
+{
+    if (!initialised)
+        return SN_E_DLL_NOT_INITIALISED;
+    for (*t = targets; *t < targets + count; ++*t)
+        if ((*t)->handle == handle)
+            return needs_connection && !(*t)->connected ? SN_E_NOT_CONNECTED : SN_S_OK;
+    return SN_E_BAD_TARGET;
+}
+
+static char *field(char **rest)
+{
+    char *f = strsep(rest, "\t");
+    return f ? f : "";
+}
+
+int SNPS3CloseTargetComms(void)
+{
+    if (!initialised)
+        return SN_E_DLL_NOT_INITIALISED;
+    while (count)
+        free(targets[--count].line);
+    initialised = 0;
+    return SN_S_OK;
+}
+
+int SNPS3Exit(void)
+{
+    return SNPS3CloseTargetComms();
+}
+
+int SNPS3InitTargetComms(void)
+{
+    char buffer[4096];
+    FILE *f = fopen(SETTINGS, "r");
+    if (!f)
+        return SN_E_FILE_ERROR;
+    if (initialised)
+        SNPS3CloseTargetComms();
+    while (fgets(buffer, sizeof buffer, f))
+    {
+        target_t *t;
+        char *rest;
+        buffer[strcspn(buffer, "\r\n")] = '\0';
+        if (!*buffer)
+            continue;
+        targets = realloc(targets, (count + 1) * sizeof *targets);
+        t = memset(&targets[count++], 0, sizeof *targets);
+        t->handle = next_handle++;
+        rest = t->line = strdup(buffer);
+        t->name = field(&rest);
+        t->type = field(&rest);
+        t->description = field(&rest);
+        t->info = field(&rest);
+        t->home_dir = field(&rest);
+        t->file_serve_dir = field(&rest);
+        t->boot = strtoull(field(&rest), NULL, 0);
+        t->ip = field(&rest);
+        t->port = strtoul(field(&rest), NULL, 0);
+    }
+    fclose(f);
+    initialised = 1;
+    return SN_S_OK;
+}
+
+int SNPS3SaveSettings(void)
+{
+    FILE *f;
+    target_t *t;
+    if (!initialised)
+        return SN_E_DLL_NOT_INITIALISED;
+    if (!(f = fopen(SETTINGS, "w")))
+        return SN_E_FILE_ERROR;
+    for (t = targets; t < targets + count; t++)
+        fprintf(f, "%s\t%s\t%s\t%s\t%s\t%s\t%llu\t%s\t%u\n", t->name, t->type, t->description,
+                t->info, t->home_dir, t->file_serve_dir, t->boot, t->ip, t->port);
+    return fclose(f) ? SN_E_FILE_ERROR : SN_S_OK;
+}
+
+/* Calls the callback once a target, in the settings' order, while it answers non-zero. */
+int SNPS3EnumerateTargets(int (*callback)(int))
+{
+    int i;
+    if (!initialised)
+        return SN_E_DLL_NOT_INITIALISED;
+    for (i = 0; i < count && callback(targets[i].handle); i++)
+        ;
+    return SN_S_OK;
+}
+
+int SNPS3DeleteTarget(int handle)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res != SN_S_OK)
+        return res;
+    free(t->line);
+    memmove(t, t + 1, (targets + --count - t) * sizeof *t);
+    return SN_S_OK;
+}
+
+int SNPS3Connect(int handle, const char *application)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res == SN_S_OK)
+        t->connected = 1;
+    return res;
+}
+
+static int disconnect(int handle, int needs_connection)
+{
+    target_t *t;
+    int res = lookup(handle, &t, needs_connection);
+    if (res == SN_S_OK)
+        t->connected = 0;
+    return res;
+}
+
+int SNPS3Disconnect(int handle)
+{
+    return disconnect(handle, 1);
+}
+
+int SNPS3ForceDisconnect(int handle)
+{
+    return disconnect(handle, 0);
+}
+
+static int set_power(int handle, int power)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res == SN_S_OK)
+        t->power = power;
+    return res;
+}
+
+int SNPS3PowerOn(int handle)
+{
+    return set_power(handle, 1);
+}
+
+/* Forced or not, the target goes off. */
+int SNPS3PowerOff(int handle, unsigned int force)
+{
+    return set_power(handle, 0);
+}
+
+int SNPS3GetPowerStatus(int handle, int *status)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res == SN_S_OK)
+        *status = t->power;
+    return res;
+}
+
+/* No breakpoint is ever set here: clearing one checks the target, the unit and the address. */
+int SNPS3ClearBreakPoint(int handle, unsigned int unit, unsigned int process, unsigned long long thread,
+                         unsigned long long address)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 1);
+    if (res != SN_S_OK)
+        return res;
+    if (unit > UNIT_SPURAW)
+        return SN_E_BAD_UNIT;
+    return address % 4 ? SN_E_BAD_ALIGN : SN_S_OK;
+}
+
+int SNPS3ClearSPULoopPoint(int handle, unsigned int process, unsigned long long thread, unsigned int address,
+                           int current_pc)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 1);
+    return res == SN_S_OK && !current_pc && address % 4 ? SN_E_BAD_ALIGN : res;
+}
+
+/* No transfer runs here, and the switches are not read back: these need only a connected target. */
+int SNPS3CancelFileTransfer(int handle, unsigned int transfer)
+{
+    target_t *t;
+    return lookup(handle, &t, 1);
+}
+
+int SNPS3EnableVRAMCapture(int handle)
+{
+    target_t *t;
+    return lookup(handle, &t, 1);
+}
+
+int SNPS3FootswitchControl(int handle, unsigned int enabled)
+{
+    target_t *t;
+    return lookup(handle, &t, 1);
+}
