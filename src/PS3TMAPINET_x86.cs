@@ -1128,12 +1128,12 @@ internal partial class Module1
             result = new Tmapi.TargetInfo();
             result.hTarget = target;
             result.Flags = (Tmapi.TargetInfoFlags)(*(uint*)pInfo);
-            result.Name = new string(*(sbyte**)((byte*)pInfo + 8));
-            result.Type = new string(*(sbyte**)((byte*)pInfo + 12));
-            result.Info = new string(*(sbyte**)((byte*)pInfo + 16));
-            result.HomeDir = new string(*(sbyte**)((byte*)pInfo + 20));
-            result.FileServeDir = new string(*(sbyte**)((byte*)pInfo + 24));
-            result.Boot = *(ulong*)((byte*)pInfo + 32);
+            result.Name = new string(pInfo->pszName);
+            result.Type = new string(pInfo->pszType);
+            result.Info = new string(pInfo->pszInfo);
+            result.HomeDir = new string(pInfo->pszHomeDir);
+            result.FileServeDir = new string(pInfo->pszFileServeDir);
+            result.Boot = pInfo->uBoot;
             targetInfo = result;
         }
 

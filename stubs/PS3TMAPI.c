@@ -31,6 +31,29 @@ enum
 
 enum { UNIT_PPU, UNIT_SPU, UNIT_SPURAW };
 
+enum { INFO_NAME = 2, INFO_INFO = 4, INFO_HOMEDIR = 8, INFO_FILESERVEDIR = 16, INFO_BOOT = 32 };
+
+/* Laid out as Module1 declares SNPS3TargetInfo, TMAPI_TARGET_TYPE and TMAPI_TCPIP_CONNECT_PROP. */
+typedef struct
+{
+    unsigned int flags;
+    int handle;
+    const char *name, *type, *info, *home_dir, *file_serve_dir;
+    unsigned long long boot;
+} target_info_t;
+
+typedef struct
+{
+    char type[64];
+    char description[256];
+} target_type_t;
+
+typedef struct
+{
+    char ip[256];
+    unsigned int port;
+} connection_t;
+
 typedef struct
 {
     int handle;
@@ -144,6 +167,66 @@ int SNPS3DeleteTarget(int handle)
         return res;
     free(t->line);
     memmove(t, t + 1, (targets + --count - t) * sizeof *t);
+    return SN_S_OK;
+}
+
+/* The type always; the other fields that the flags ask for. */
+int SNPS3GetTargetInfo(target_info_t *info)
+{
+    target_t *t;
+    int res = lookup(info->handle, &t, 0);
+    if (res != SN_S_OK)
+        return res;
+    info->type = t->type;
+    if (info->flags & INFO_NAME)
+        info->name = t->name;
+    if (info->flags & INFO_INFO)
+        info->info = t->info;
+    if (info->flags & INFO_HOMEDIR)
+        info->home_dir = t->home_dir;
+    if (info->flags & INFO_FILESERVEDIR)
+        info->file_serve_dir = t->file_serve_dir;
+    if (info->flags & INFO_BOOT)
+        info->boot = t->boot;
+    return SN_S_OK;
+}
+
+int SNPS3GetConnectionInfo(int handle, connection_t *connection)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res == SN_S_OK)
+    {
+        snprintf(connection->ip, sizeof connection->ip, "%s", t->ip);
+        connection->port = t->port;
+    }
+    return res;
+}
+
+/* The targets' types, each once. Without a list, *size tells how many; with one, it holds the
+ * list's length in, and the number written out. */
+int SNPS3ListTargetTypes(unsigned int *size, target_type_t *types)
+{
+    unsigned int n = 0;
+    target_t *t, *first;
+    if (!initialised)
+        return SN_E_DLL_NOT_INITIALISED;
+    for (t = targets; t < targets + count; t++)
+    {
+        for (first = targets; strcmp(first->type, t->type); first++)
+            ;
+        if (first < t)
+            continue;
+        if (types)
+        {
+            if (n == *size)
+                break;
+            snprintf(types[n].type, sizeof types[n].type, "%s", t->type);
+            snprintf(types[n].description, sizeof types[n].description, "%s", t->description);
+        }
+        n++;
+    }
+    *size = n;
     return SN_S_OK;
 }
 

@@ -14,7 +14,7 @@ namespace Tmapi.Tests
       File.WriteAllLines("tmapi-targets.txt", new[]
       {
         "devkit-a\tPS3_DEH_TCP\tReference Tool\tDECR-1400\t/home/a\t/srv/a\t0\t127.0.0.1\t1000",
-        "devkit-b\tPS3_DBG_DEX\tDebugging Station\tDECH-2000\t/home/b\t/srv/b\t1\t127.0.0.1\t1001",
+        "devkit-b\tPS3_DBG_DEX\tDebugging Station\tDECH-2000\t/home/b\t/srv/b\t81985529216486895\t127.0.0.1\t1001",
       });
       Assert.Equal(Result.S_Ok, Api.InitTargetComms());
     }

@@ -148,6 +148,20 @@ namespace Tmapi
       return res;
     }
 
+    public static unsafe Result GetConnectionInfo(Target target)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      TMAPI_TCPIP_CONNECT_PROP connection;
+      Result res = Module1.ToResult(Module1.SNPS3GetConnectionInfo(target.Id, &connection));
+      if (ResultCheck.Succeeded(res))
+      {
+        Module1.FillTargetConnection(ref target, &connection);
+      }
+
+      return res;
+    }
+
     public static unsafe Result GetPowerStatus(Target target, out PowerState powerState)
     {
       if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
@@ -155,6 +169,20 @@ namespace Tmapi
       int status = (int)PowerState.UNKNOWN;
       Result res = Module1.ToResult(Module1.SNPS3GetPowerStatus(target.Id, &status));
       powerState = Module1.ToPowerState(status);
+
+      return res;
+    }
+
+    public static unsafe Result GetTargetInfo(Target target, out TargetInfo targetInfo)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      SNPS3TargetInfo info = new SNPS3TargetInfo();
+      info.hTarget = target.Id;
+      info.uFlags = (uint)(TargetInfoFlags.TARGETID | TargetInfoFlags.NAME | TargetInfoFlags.INFO
+        | TargetInfoFlags.HOMEDIR | TargetInfoFlags.FILESERVEDIR | TargetInfoFlags.BOOT);
+      Result res = Module1.ToResult(Module1.SNPS3GetTargetInfo(&info));
+      targetInfo = ResultCheck.Succeeded(res) ? Module1.ToTargetInfo(target, &info) : null;
 
       return res;
     }
@@ -169,6 +197,33 @@ namespace Tmapi
     public static Result Kick()
     {
       Result res = Module1.ToResult(Module1.SNPS3Kick());
+
+      return res;
+    }
+
+    public static unsafe Result ListTargetTypes(out TargetType[] targetTypes)
+    {
+      targetTypes = null;
+      uint count = 0;
+      Result res = Module1.ToResult(Module1.SNPS3ListTargetTypes(&count, null));
+      if (ResultCheck.Failed(res))
+      {
+        return res;
+      }
+
+      TMAPI_TARGET_TYPE[] types = new TMAPI_TARGET_TYPE[count];
+      fixed (TMAPI_TARGET_TYPE* pTypes = types)
+      {
+        res = Module1.ToResult(Module1.SNPS3ListTargetTypes(&count, pTypes));
+        if (ResultCheck.Succeeded(res))
+        {
+          targetTypes = new TargetType[count];
+          for (uint i = 0; i < count; i++)
+          {
+            targetTypes[i] = Module1.ToTargetType(pTypes + i);
+          }
+        }
+      }
 
       return res;
     }
