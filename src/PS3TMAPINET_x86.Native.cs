@@ -50,6 +50,24 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int SNPS3EnumerateTargets(delegate* unmanaged[Cdecl]<int, int> p0);
 
+    [DllImport("PS3TMAPI", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int SNPS3RegisterTargetEventHandler(
+        int p0,
+        delegate* unmanaged[Cdecl]<int, uint, uint, int, uint, byte*, void*, void> p1,
+        void* p2);
+
+    [DllImport("PS3TMAPI", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int SNPS3RegisterCustomProtocol(
+        int p0,
+        uint p1,
+        uint p2,
+        uint p3,
+        SNPS3Protocol* p4,
+        delegate* unmanaged[Cdecl]<int, byte*, uint, void*, void> p5,
+        void* p6);
+
     internal static Tmapi.Target qn(int hTarget)
     {
         return new Tmapi.Target(hTarget);

@@ -883,6 +883,7 @@ internal partial class Module1
         return result;
     }
 
+    [UnmanagedCallersOnly(CallConvs = new[] { typeof(CallConvCdecl) })]
     internal unsafe static void OnCustomProtocolData(int hTarget, byte* pData, uint uLength, void* pUser)
     {
         uint num = 0u;
@@ -904,6 +905,7 @@ internal partial class Module1
         }
     }
 
+    [UnmanagedCallersOnly(CallConvs = new[] { typeof(CallConvCdecl) })]
     internal unsafe static void OnHandleEvent(int hTarget, uint uType, uint uParam, int snr, uint uLength, byte* pData, void* pUser)
     {
         uint num = 0u;

@@ -31,6 +31,8 @@ enum
 
 enum { UNIT_PPU, UNIT_SPU, UNIT_SPURAW };
 
+enum { EVENT_TARGET = 101, TARGET_EVENT_POWER_STATUS_CHANGE = 11 };
+
 enum { INFO_NAME = 2, INFO_INFO = 4, INFO_HOMEDIR = 8, INFO_FILESERVEDIR = 16, INFO_BOOT = 32 };
 
 /* Laid out as Module1 declares SNPS3TargetInfo, TMAPI_TARGET_TYPE and TMAPI_TCPIP_CONNECT_PROP. */
@@ -56,18 +58,41 @@ typedef struct
 
 typedef struct
 {
+    unsigned int protocol, port;
+} protocol_t;
+
+typedef void (*event_callback_t)(int, unsigned int, unsigned int, int, unsigned int, unsigned char *, void *);
+typedef void (*data_callback_t)(int, unsigned char *, unsigned int, void *);
+
+typedef struct
+{
     int handle;
     char *line; /* the settings line, split in place into the fields below */
     char *name, *type, *description, *info, *home_dir, *file_serve_dir, *ip;
     unsigned long long boot;
     unsigned int port;
     int connected, power;
+    event_callback_t on_event; /* NULL: no handler */
+    void *event_user;
+    protocol_t protocol; /* one custom protocol a target, registered while on_data is set */
+    data_callback_t on_data;
+    void *data_user;
 } target_t;
+
+/* What SNPS3Kick delivers, in the order it was queued. */
+typedef struct message
+{
+    struct message *next;
+    int handle, is_event;
+    unsigned int length;
+    unsigned char data[];
+} message_t;
 
 static int initialised;
 static int next_handle = 1;
 static target_t *targets;
 static int count;
+static message_t *queue_head, **queue_tail = &queue_head;
 
 static int lookup(int handle, target_t **t, int needs_connection)
 {
@@ -79,6 +104,26 @@ static int lookup(int handle, target_t **t, int needs_connection)
     return SN_E_BAD_TARGET;
 }
 
+static void post(int handle, int is_event, const void *data, unsigned int length)
+{
+    message_t *m = malloc(sizeof *m + length);
+    m->next = NULL;
+    m->handle = handle;
+    m->is_event = is_event;
+    m->length = length;
+    memcpy(m->data, data, length);
+    *queue_tail = m;
+    queue_tail = &m->next;
+}
+
+static message_t *pop(void)
+{
+    message_t *m = queue_head;
+    if (m && !(queue_head = m->next))
+        queue_tail = &queue_head;
+    return m;
+}
+
 static char *field(char **rest)
 {
     char *f = strsep(rest, "\t");
@@ -87,8 +132,11 @@ static char *field(char **rest)
 
 int SNPS3CloseTargetComms(void)
 {
+    message_t *m;
     if (!initialised)
         return SN_E_DLL_NOT_INITIALISED;
+    while ((m = pop()))
+        free(m);
     while (count)
         free(targets[--count].line);
     initialised = 0;
@@ -258,13 +306,18 @@ int SNPS3ForceDisconnect(int handle)
     return disconnect(handle, 0);
 }
 
+/* A change queues a TARGET event for the target's handler: the event's number, then the new state. */
 static int set_power(int handle, int power)
 {
     target_t *t;
+    unsigned int event[2] = { TARGET_EVENT_POWER_STATUS_CHANGE, power };
     int res = lookup(handle, &t, 0);
-    if (res == SN_S_OK)
-        t->power = power;
-    return res;
+    if (res != SN_S_OK)
+        return res;
+    if (t->power != power && t->on_event)
+        post(handle, 1, event, sizeof event);
+    t->power = power;
+    return SN_S_OK;
 }
 
 int SNPS3PowerOn(int handle)
@@ -325,4 +378,107 @@ int SNPS3FootswitchControl(int handle, unsigned int enabled)
 {
     target_t *t;
     return lookup(handle, &t, 1);
+}
+
+int SNPS3RegisterTargetEventHandler(int handle, event_callback_t callback, void *user)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res == SN_S_OK)
+    {
+        t->on_event = callback;
+        t->event_user = user;
+    }
+    return res;
+}
+
+int SNPS3CancelTargetEvents(int handle)
+{
+    return SNPS3RegisterTargetEventHandler(handle, NULL, NULL);
+}
+
+/* No TTY or FTP stream runs here: these check the target. */
+int SNPS3CancelTTYEvents(int handle, unsigned int stream)
+{
+    target_t *t;
+    return lookup(handle, &t, 0);
+}
+
+int SNPS3CancelFTPEvents(int handle)
+{
+    target_t *t;
+    return lookup(handle, &t, 0);
+}
+
+int SNPS3ClearTTYCache(int handle)
+{
+    target_t *t;
+    return lookup(handle, &t, 0);
+}
+
+int SNPS3RegisterCustomProtocol(int handle, unsigned int protocol, unsigned int port, unsigned int priority,
+                                protocol_t *registered, data_callback_t callback, void *user)
+{
+    target_t *t;
+    int res = lookup(handle, &t, 0);
+    if (res != SN_S_OK)
+        return res;
+    if (t->on_data)
+        return SN_E_PROTOCOL_ALREADY_REGISTERED;
+    registered->protocol = t->protocol.protocol = protocol;
+    registered->port = t->protocol.port = port;
+    t->on_data = callback;
+    t->data_user = user;
+    return SN_S_OK;
+}
+
+static int find_protocol(int handle, const protocol_t *protocol, target_t **t, int needs_connection)
+{
+    int res = lookup(handle, t, needs_connection);
+    if (res == SN_S_OK && (!(*t)->on_data || (*t)->protocol.protocol != protocol->protocol
+                           || (*t)->protocol.port != protocol->port))
+        return SN_E_BAD_PARAM;
+    return res;
+}
+
+int SNPS3UnRegisterCustomProtocol(int handle, protocol_t *protocol)
+{
+    target_t *t;
+    int res = find_protocol(handle, protocol, &t, 0);
+    if (res == SN_S_OK)
+        t->on_data = NULL;
+    return res;
+}
+
+/* The target echoes back what it is sent. */
+int SNPS3SendCustomProtocolData(int handle, protocol_t *protocol, unsigned char *data, unsigned int length)
+{
+    target_t *t;
+    int res = find_protocol(handle, protocol, &t, 1);
+    if (res == SN_S_OK)
+        post(handle, 0, data, length);
+    return res;
+}
+
+/* Delivers what is queued through the handlers registered now; S_NO_MSG when none is reached. */
+int SNPS3Kick(void)
+{
+    message_t *m;
+    target_t *t;
+    int res = SN_S_NO_MSG;
+    if (!initialised)
+        return SN_E_DLL_NOT_INITIALISED;
+    while ((m = pop()))
+    {
+        if (lookup(m->handle, &t, 0) == SN_S_OK && (m->is_event ? t->on_event != NULL : t->on_data != NULL))
+        {
+            if (m->is_event)
+                t->on_event(m->handle, EVENT_TARGET, 0, SN_S_OK, m->length, m->data, t->event_user);
+            else
+                t->on_data(m->handle, m->data, m->length, t->data_user);
+            res = SN_S_OK;
+        }
+        free(m);
+    }
+    return res;
 }

@@ -256,9 +256,56 @@ namespace Tmapi
       return res;
     }
 
+    public static unsafe Result RegisterCustomProtocol(Target target, uint protocol, uint port, ProtocolPriority priority, CustomProtocolCallbackDelegate callback)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      SNPS3Protocol* pProtocol = (SNPS3Protocol*)Module1.@new((uint)sizeof(SNPS3Protocol));
+
+      Result res = Module1.ToResult(Module1.SNPS3RegisterCustomProtocol(target.Id, protocol, port, (uint)priority, pProtocol, &Module1.OnCustomProtocolData, null));
+      if (ResultCheck.Succeeded(res))
+      {
+        CustomProtocolCallbackWrapper.s_handler = callback;
+        target.m_protocol = pProtocol;
+      }
+      else
+      {
+        Module1.delete(pProtocol);
+      }
+
+      return res;
+    }
+
+    public static unsafe Result RegisterTargetEventHandler(Target target, HandleEventCallbackDelegate callback)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+
+      Result res = Module1.ToResult(Module1.SNPS3RegisterTargetEventHandler(target.Id, &Module1.OnHandleEvent, null));
+      if (ResultCheck.Succeeded(res))
+      {
+        HandleEventCallbackWrapper.s_handler = callback;
+      }
+
+      return res;
+    }
+
     public static Result SaveSettings()
     {
       Result res = Module1.ToResult(Module1.SNPS3SaveSettings());
+
+      return res;
+    }
+
+    public static unsafe Result SendCustomProtocolData(Target target, byte[] data)
+    {
+      if (target == null) throw new TmapiException(Result.E_BAD_PARAM, new ArgumentNullException("target"));
+      if (target.m_protocol == null) throw new TmapiException(Result.E_BAD_TARGET, new ArgumentNullException("target->m_protocol"));
+
+      Result res;
+      fixed (byte* pData = data)
+      {
+        res = Module1.ToResult(Module1.SNPS3SendCustomProtocolData(target.Id, target.m_protocol, pData, (uint)data.Length));
+      }
 
       return res;
     }
