@@ -104,6 +104,12 @@ static int lookup(int handle, target_t **t, int needs_connection)
     return SN_E_BAD_TARGET;
 }
 
+static int check(int handle, int needs_connection)
+{
+    target_t *t;
+    return lookup(handle, &t, needs_connection);
+}
+
 static void post(int handle, int is_event, const void *data, unsigned int length)
 {
     message_t *m = malloc(sizeof *m + length);
@@ -278,32 +284,28 @@ int SNPS3ListTargetTypes(unsigned int *size, target_type_t *types)
     return SN_S_OK;
 }
 
-int SNPS3Connect(int handle, const char *application)
-{
-    target_t *t;
-    int res = lookup(handle, &t, 0);
-    if (res == SN_S_OK)
-        t->connected = 1;
-    return res;
-}
-
-static int disconnect(int handle, int needs_connection)
+static int set_connection(int handle, int needs_connection, int connected)
 {
     target_t *t;
     int res = lookup(handle, &t, needs_connection);
     if (res == SN_S_OK)
-        t->connected = 0;
+        t->connected = connected;
     return res;
+}
+
+int SNPS3Connect(int handle, const char *application)
+{
+    return set_connection(handle, 0, 1);
 }
 
 int SNPS3Disconnect(int handle)
 {
-    return disconnect(handle, 1);
+    return set_connection(handle, 1, 0);
 }
 
 int SNPS3ForceDisconnect(int handle)
 {
-    return disconnect(handle, 0);
+    return set_connection(handle, 0, 0);
 }
 
 /* A change queues a TARGET event for the target's handler: the event's number, then the new state. */
@@ -364,20 +366,17 @@ int SNPS3ClearSPULoopPoint(int handle, unsigned int process, unsigned long long 
 /* No transfer runs here, and the switches are not read back: these need only a connected target. */
 int SNPS3CancelFileTransfer(int handle, unsigned int transfer)
 {
-    target_t *t;
-    return lookup(handle, &t, 1);
+    return check(handle, 1);
 }
 
 int SNPS3EnableVRAMCapture(int handle)
 {
-    target_t *t;
-    return lookup(handle, &t, 1);
+    return check(handle, 1);
 }
 
 int SNPS3FootswitchControl(int handle, unsigned int enabled)
 {
-    target_t *t;
-    return lookup(handle, &t, 1);
+    return check(handle, 1);
 }
 
 int SNPS3RegisterTargetEventHandler(int handle, event_callback_t callback, void *user)
@@ -400,20 +399,17 @@ int SNPS3CancelTargetEvents(int handle)
 /* No TTY or FTP stream runs here: these check the target. */
 int SNPS3CancelTTYEvents(int handle, unsigned int stream)
 {
-    target_t *t;
-    return lookup(handle, &t, 0);
+    return check(handle, 0);
 }
 
 int SNPS3CancelFTPEvents(int handle)
 {
-    target_t *t;
-    return lookup(handle, &t, 0);
+    return check(handle, 0);
 }
 
 int SNPS3ClearTTYCache(int handle)
 {
-    target_t *t;
-    return lookup(handle, &t, 0);
+    return check(handle, 0);
 }
 
 int SNPS3RegisterCustomProtocol(int handle, unsigned int protocol, unsigned int port, unsigned int priority,
