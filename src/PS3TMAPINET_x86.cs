@@ -105,13 +105,11 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern sbyte* GetBasicStringData(std.ac* p0);
 
-    [DllImport("libc", EntryPoint = "malloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void* @new(uint p0);
+    public unsafe static void* @new(uint p0) => NativeMemory.Alloc(p0);
 
-    [DllImport("libc", EntryPoint = "free", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public unsafe static extern void delete(void* p0);
+    public unsafe static void delete(void* p0) => NativeMemory.Free(p0);
 
     [DllImport("msvcr90", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
