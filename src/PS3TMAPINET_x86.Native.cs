@@ -68,7 +68,7 @@ internal partial class Module1
         delegate* unmanaged[Cdecl]<int, byte*, uint, void*, void> p5,
         void* p6);
 
-    internal static Tmapi.Target qn(int hTarget)
+    internal static Tmapi.Target ToTarget(int hTarget)
     {
         return new Tmapi.Target(hTarget);
     }

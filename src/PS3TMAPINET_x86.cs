@@ -874,7 +874,7 @@ internal partial class Module1
         }
         else
         {
-            num = enumTargetsCallbackDelegate(qn(hTarget));
+            num = enumTargetsCallbackDelegate(ToTarget(hTarget));
         }
 
         int result = num;
@@ -899,7 +899,7 @@ internal partial class Module1
                 num++;
             }
 
-            customProtocolCallbackDelegate(qn(hTarget), array);
+            customProtocolCallbackDelegate(ToTarget(hTarget), array);
         }
     }
 
@@ -921,7 +921,7 @@ internal partial class Module1
                 num++;
             }
 
-            handleEventCallbackDelegate(qn(hTarget), ToEventType(uType), ToResult(snr), array);
+            handleEventCallbackDelegate(ToTarget(hTarget), ToEventType(uType), ToResult(snr), array);
         }
     }
 
