@@ -1108,7 +1108,7 @@ internal partial class Module1
     internal unsafe static void FillTargetConnection(ref Tmapi.Target target, TMAPI_TCPIP_CONNECT_PROP* pConnection)
     {
         target.Ip = new string((sbyte*)pConnection);
-        target.Port = *(uint*)((byte*)pConnection + 256);
+        target.Port = pConnection->uTCPPort;
     }
 
     internal unsafe static Tmapi.TargetInfo ToTargetInfo(Tmapi.Target target, SNPS3TargetInfo* pInfo)
@@ -1127,7 +1127,7 @@ internal partial class Module1
         {
             result = new Tmapi.TargetInfo();
             result.hTarget = target;
-            result.Flags = (Tmapi.TargetInfoFlags)(*(uint*)pInfo);
+            result.Flags = (Tmapi.TargetInfoFlags)pInfo->uFlags;
             result.Name = new string(pInfo->pszName);
             result.Type = new string(pInfo->pszType);
             result.Info = new string(pInfo->pszInfo);
@@ -1145,7 +1145,7 @@ internal partial class Module1
         Tmapi.TargetType result = null;
         result = new Tmapi.TargetType();
         result.Type = new string((sbyte*)pType);
-        result.Description = new string((sbyte*)pType + 64);
+        result.Description = new string(pType->szDescription);
         Tmapi.TargetType targetType = result;
         return targetType;
     }
