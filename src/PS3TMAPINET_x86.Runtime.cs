@@ -71,17 +71,17 @@ internal partial class Module1
     {
     }
 
-    internal unsafe static void pk(object value)
+    internal unsafe static void AllocLockHandle(object value)
     {
         lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal unsafe static object pl()
+    internal unsafe static object GetLockTarget()
     {
         return lockHandle == null ? null : GCHandle.FromIntPtr(new IntPtr(lockHandle)).Target;
     }
 
-    internal unsafe static void pm()
+    internal unsafe static void FreeLockHandle()
     {
         if (lockHandle != null)
         {

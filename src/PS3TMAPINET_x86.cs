@@ -724,14 +724,14 @@ internal partial class Module1
     internal unsafe static void SetLockObject(object value)
     {
         lockHandle = null;
-        pk(value);
+        AllocLockHandle(value);
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasLockObject()
     {
-        return pl() != null;
+        return GetLockTarget() != null;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -741,7 +741,7 @@ internal partial class Module1
         {
             object value = new object();
             lockHandle = null;
-            pk(value);
+            AllocLockHandle(value);
             lockDepth = 0;
         }
 
@@ -754,20 +754,20 @@ internal partial class Module1
         lockDepth = lockDepth - 1;
         if (lockDepth == 0)
         {
-            pm();
+            FreeLockHandle();
         }
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     internal static void EnterLock()
     {
-        Monitor.Enter(pl());
+        Monitor.Enter(GetLockTarget());
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     internal static void ExitLock()
     {
-        Monitor.Exit(pl());
+        Monitor.Exit(GetLockTarget());
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -777,7 +777,7 @@ internal partial class Module1
         bool entered = false;
         if (HasLockObject())
         {
-            Monitor.Enter(pl());
+            Monitor.Enter(GetLockTarget());
             entered = true;
         }
 
@@ -791,7 +791,7 @@ internal partial class Module1
         bool exited = false;
         if (HasLockObject())
         {
-            Monitor.Exit(pl());
+            Monitor.Exit(GetLockTarget());
             exited = true;
         }
 
@@ -812,7 +812,7 @@ internal partial class Module1
         lockDepth = lockDepth - 1;
         if (lockDepth == 0)
         {
-            pm();
+            FreeLockHandle();
         }
     }
 
