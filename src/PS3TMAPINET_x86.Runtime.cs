@@ -31,7 +31,7 @@ internal partial class Module1
 
     internal static int hq;
 
-    internal unsafe static std._Fac_node* jy;
+    internal unsafe static std._Fac_node* facetListHead;
 
     internal unsafe static delegate*<void>* ll;
 

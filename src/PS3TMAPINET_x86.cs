@@ -639,10 +639,10 @@ internal partial class Module1
                 flag = true;
             }
 
-            while (Module1.jy != null)
+            while (Module1.facetListHead != null)
             {
-                node = Module1.jy;
-                Module1.jy = *(std._Fac_node**)Module1.jy;
+                node = Module1.facetListHead;
+                Module1.facetListHead = *(std._Fac_node**)Module1.facetListHead;
                 DestroyFacNode(node, 1u);
             }
         }
@@ -668,7 +668,7 @@ internal partial class Module1
 
     internal unsafe static void PushFacet(std.locale.facet* facet)
     {
-        if (Module1.jy == null)
+        if (Module1.facetListHead == null)
         {
             _AtModuleExit_m(&_Fac_tidy_m);
         }
@@ -680,7 +680,7 @@ internal partial class Module1
         {
             if (node != null)
             {
-                *(std._Fac_node**)node = Module1.jy;
+                *(std._Fac_node**)node = Module1.facetListHead;
                 *(std.locale.facet**)((byte*)node + 4) = facet;
                 result = node;
             }
@@ -699,7 +699,7 @@ internal partial class Module1
             }
         }
 
-        Module1.jy = result;
+        Module1.facetListHead = result;
     }
 
     [SpecialName]
