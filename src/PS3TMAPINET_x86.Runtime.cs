@@ -33,11 +33,11 @@ internal partial class Module1
 
     internal unsafe static std._Fac_node* facetListHead;
 
-    internal unsafe static delegate*<void>* ll;
+    internal unsafe static delegate*<void>* __onexitbegin_m;
 
-    internal unsafe static delegate*<void>* lm;
+    internal unsafe static delegate*<void>* __onexitend_m;
 
-    internal static uint lk;
+    internal static uint __exit_list_size_m;
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool nc() => false;

@@ -824,9 +824,9 @@ internal partial class Module1
         if (EnsureAndCheckLock() == flag)
         {
             IntPtr value = Marshal.AllocHGlobal(128);
-            ll = (delegate*<void>*)_encode_pointer(value.ToPointer());
-            lm = ll;
-            lk = 32u;
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(value.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size_m = 32u;
             num = 1;
         }
 
