@@ -21,7 +21,7 @@ internal partial class Module1
 
     internal static __enative_startup_state __native_startup_state;
 
-    internal static bool ho;
+    internal static bool appDomainExiting;
 
     internal static bool hn;
 
@@ -29,7 +29,7 @@ internal partial class Module1
 
     internal static bool hy;
 
-    internal static int hq;
+    internal static int appExitRegistrationCount;
 
     internal unsafe static std._Fac_node* facetListHead;
 

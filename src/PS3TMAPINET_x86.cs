@@ -398,7 +398,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IsAppDomainExiting() => ho;
+    internal static bool IsAppDomainExiting() => appDomainExiting;
 
     internal unsafe static int NoOpCallback(void* cookie)
     {
@@ -487,7 +487,7 @@ internal partial class Module1
     {
         if (exitHookArmed != 0 && Interlocked.Exchange(ref exitInProgress, 1) == 0)
         {
-            bool isLast = Interlocked.Decrement(ref hq) == 0;
+            bool isLast = Interlocked.Decrement(ref appExitRegistrationCount) == 0;
             _app_exit_callback();
             if (isLast)
             {
@@ -502,7 +502,7 @@ internal partial class Module1
     {
         try
         {
-            bool isLast = Interlocked.Decrement(ref hq) == 0;
+            bool isLast = Interlocked.Decrement(ref appExitRegistrationCount) == 0;
             InvokeAppExitCallback();
             if (isLast)
             {
@@ -530,7 +530,7 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref hq);
+                Interlocked.Increment(ref appExitRegistrationCount);
                 incremented = true;
             }
 
