@@ -363,10 +363,10 @@ internal partial class Module1
     internal static bool IsDllMainReasonSet() => __native_dllmain_reason != uint.MaxValue;
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IsDllMainProcessAttach() => ((((__native_dllmain_reason == 1) ? 1 : 0) != 0) ? 1 : 0) != 0;
+    internal static bool IsDllMainProcessAttach() => __native_dllmain_reason == 1;
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IsDllMainProcessDetach() => ((((__native_dllmain_reason == 0) ? 1 : 0) != 0) ? 1 : 0) != 0;
+    internal static bool IsDllMainProcessDetach() => __native_dllmain_reason == 0;
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsVcclrItReasonSet() => __native_vcclrit_reason != uint.MaxValue;
